@@ -1,0 +1,181 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using BottomSheet.Core;
+using Firebase.Database;
+using Firebase.Database.Query;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.PancakeView;
+using Xamarin.Forms.Xaml;
+
+namespace LifeHacks
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class locationOption : BaseBottomSheet
+    {
+        private async void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            try
+            {
+                // If the selection is not a facts item, data is null and the catch swallows the
+                // error, so nothing opens.
+                facts data = e.SelectedItem as facts;
+                await Navigation.PushModalAsync(new main(data.fullText, data.index));
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private void Handle_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            try
+            {
+                gridView2.BeginRefresh();
+
+                // An empty or blank query shows the full list again; otherwise the match ignores
+                // case.
+                if (string.IsNullOrWhiteSpace(e.NewTextValue))
+                    gridView2.ItemsSource = factsList;
+                else
+                    gridView2.ItemsSource = factsList.Where(i => i.halfText.ToLower().Contains(e.NewTextValue.ToLower()));
+
+                gridView2.EndRefresh();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public void ShuffleMe<T>(ObservableCollection<T> list)
+        {
+            Random random = new Random();
+
+            // Fisher-Yates shuffle: walks from the last index down, swapping each slot with a
+            // random index in 0..i. A list of 0 or 1 items is left unchanged.
+            for (var i = list.Count - 1; i > 0; i--)
+            {
+                // Next(i + 1) can return i itself, so an item may stay in place; without that, not
+                // every order is possible.
+                var rnd = random.Next(i + 1);
+                var value = list[rnd];
+                list[rnd] = list[i];
+                list[i] = value;
+            }
+        }
+
+        void OnTapGestureRecognizerTapped2(object sender, EventArgs e)
+        {
+            this.IsOpen = false;
+        }
+
+        private void InitializeComponent()
+        {
+            mainGrid = new Grid
+            {
+                HeightRequest = 500,
+                BackgroundColor = Color.White
+            };
+            mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.2, GridUnitType.Star) });
+            mainGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(0.2, GridUnitType.Star) });
+            mainGrid.RowDefinitions.Add(new RowDefinition());
+            mainGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+
+            var sheetFrame = new PancakeView
+            {
+                CornerRadius = new CornerRadius(26, 26, 0, 0)
+            };
+            var sheetContent = new ContentView();
+
+            var bannerHolder = new StackLayout
+            {
+                WidthRequest = 320,
+                HeightRequest = 60,
+                VerticalOptions = LayoutOptions.End,
+                HorizontalOptions = LayoutOptions.Center
+            };
+            Grid.SetRow(bannerHolder, 3);
+            bannerHolder.Children.Add(new AdmobBannerView
+            {
+                WidthRequest = 320,
+                HeightRequest = 50
+            });
+            mainGrid.Children.Add(bannerHolder);
+
+            txt1 = new Label
+            {
+                VerticalOptions = LayoutOptions.Center,
+                TextColor = Color.Black,
+                FontAttributes = FontAttributes.Bold,
+                FontSize = 24,
+                HorizontalOptions = LayoutOptions.Center,
+                FontFamily = Device.RuntimePlatform == Device.Android ? "Caviar_Dreams_Bold.ttf#Caviar Dreams" : null
+            };
+            Grid.SetRow(txt1, 0);
+            mainGrid.Children.Add(txt1);
+
+            var closeImage = new Image
+            {
+                Source = "cl1.png",
+                Aspect = Aspect.Fill,
+                Margin = new Thickness(0, 3, 3, 0),
+                VerticalOptions = LayoutOptions.Start,
+                HorizontalOptions = LayoutOptions.End,
+                HeightRequest = 30,
+                WidthRequest = 30
+            };
+            Grid.SetRow(closeImage, 0);
+            var closeTap = new TapGestureRecognizer();
+            closeTap.Tapped += OnTapGestureRecognizerTapped2;
+            closeImage.GestureRecognizers.Add(closeTap);
+            mainGrid.Children.Add(closeImage);
+
+            var searchFrame = new PancakeView
+            {
+                CornerRadius = new CornerRadius(15, 15, 15, 15),
+                BackgroundColor = Color.FromRgb(85, 239, 196),
+                Margin = new Thickness(10, 5, 10, 5)
+            };
+            Grid.SetRow(searchFrame, 1);
+            sth1 = new SearchBar
+            {
+                PlaceholderColor = Color.DarkGray,
+                TextColor = Color.Black,
+                Placeholder = "Search",
+                HeightRequest = 60
+            };
+            sth1.TextChanged += Handle_TextChanged;
+            searchFrame.Content = sth1;
+            mainGrid.Children.Add(searchFrame);
+
+            gridView2 = new ListView
+            {
+                Margin = new Thickness(4, 0, 4, 0),
+                HasUnevenRows = true
+            };
+            Grid.SetRow(gridView2, 2);
+            gridView2.ItemSelected += Handle_ItemSelected;
+
+            var itemTemplate = new DataTemplate();
+            var templateScope = new g
+            {
+                parentValues = new object[] { itemTemplate, gridView2, mainGrid, sheetFrame, sheetContent, this },
+                root = this
+            };
+            ((IDataTemplate)itemTemplate).LoadTemplate = templateScope.LoadDataTemplate;
+            gridView2.ItemTemplate = itemTemplate;
+            mainGrid.Children.Add(gridView2);
+
+            sheetFrame.Content = mainGrid;
+            sheetContent.Content = sheetFrame;
+            SetValue(ViewProperty, sheetContent);
+        }
+
+        private sealed partial class g
+        {
+            internal object[] parentValues;
+            internal locationOption root;
+        }
+    }
+}
