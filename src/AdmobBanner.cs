@@ -3,6 +3,12 @@ using Xamarin.Forms;
 
 namespace LifeHacks
 {
+    /// <summary>
+    /// The banner ad. Its renderer, the ad service, fills it on a phone.
+    /// </summary>
+    public class AdmobBannerView : View
+    {
+    }
     public class lifeHacksVideos
     {
         public string videoUrl{get;set;}

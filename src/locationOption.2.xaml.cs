@@ -11,9 +11,13 @@ using Xamarin.Forms.Xaml;
 
 namespace LifeHacks
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class locationOption : BaseBottomSheet
     {
+        private Grid mainGrid;
+        private Label txt1;
+        private SearchBar sth1;
+        private ListView gridView2;
+
         private async void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             try
@@ -176,6 +180,8 @@ namespace LifeHacks
         {
             internal object[] parentValues;
             internal locationOption root;
+
+            internal object LoadDataTemplate() => CreateFactsTemplate().CreateContent();
         }
     }
 }

@@ -7,7 +7,6 @@ using Xamarin.Forms;
 
 namespace LifeHacks
     {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class locationOption : BaseBottomSheet
         {
         
