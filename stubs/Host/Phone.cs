@@ -145,7 +145,7 @@ namespace LifeHacks.Host
         /// <summary>
         /// Prints the top page, a line per visible element, numbering what a user can act on.
         /// </summary>
-        void Show()
+        public void Show()
         {
             actions.Clear();
             output.WriteLine("== " + Top.GetType().Name);
