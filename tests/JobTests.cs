@@ -53,7 +53,7 @@ namespace LifeHacks.Tests
             spinner.IsRunning = spinner.IsVisible = true;
             s.Tap("lh2.png");
             Assert.Contains("    Food Hacks", s.Screen());
-            Assert.DoesNotContain("    loading", s.Screen());
+            Assert.False(spinner.IsVisible || spinner.IsRunning);
             var rows = s.Rows();
             Assert.Equal(100, rows.Length);
             Assert.Contains("1 | cook asparagus", rows);
@@ -121,14 +121,14 @@ namespace LifeHacks.Tests
         }
 
         [Fact]
-        public void ArrayToImageConverter_turns_bytes_into_an_image_and_anything_else_into_null()
+        public async System.Threading.Tasks.Task ArrayToImageConverter_turns_bytes_into_an_image_and_anything_else_into_null()
         {
             var converter = new ArrayToImageConverter();
             var image = (StreamImageSource)converter.Convert(new byte[] { 1, 2, 3 }, typeof(ImageSource), null, null);
             for (var load = 0; load < 2; load++)
             {
                 var stream = new MemoryStream();
-                image.Stream(CancellationToken.None).GetAwaiter().GetResult().CopyTo(stream);
+                (await image.Stream(CancellationToken.None)).CopyTo(stream);
                 Assert.Equal(new byte[] { 1, 2, 3 }, stream.ToArray());
             }
             Assert.Null(converter.Convert("https://media.example/a.png", typeof(ImageSource), null, null));

@@ -1,6 +1,7 @@
 // Stand-in for FirebaseDatabase.net's ChildQuery (see FirebaseClient.cs): reads the node once.
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
@@ -20,11 +21,14 @@ namespace Firebase.Database.Query
         }
 
         /// <summary>
-        /// Gets every child of the node in one request; a node that does not exist has none.
+        /// Gets every child of the node in one request; a node that does not exist (no file
+        /// on the stand-in server) has none.
         /// </summary>
         public async Task<IReadOnlyCollection<FirebaseObject<T>>> OnceAsync<T>()
         {
             var response = await http.GetAsync(client.BuildUrl(path));
+            if (response.StatusCode == HttpStatusCode.NotFound)
+                return new List<FirebaseObject<T>>();
             response.EnsureSuccessStatusCode();
             var node = JToken.Parse(await response.Content.ReadAsStringAsync()) as JObject;
             if (node == null)
