@@ -55,6 +55,28 @@ namespace LifeHacks
                         castList.Children.Add(new PanCardView.Controls.IndicatorsControl());
                         pbar1.IsRunning = false;
                         pbar1.IsVisible = false;
+                        var message = (await GetServerMessage()).FirstOrDefault();
+                        if (message != null)
+                        {
+                            msg.Text = message.message;
+                            name.Text = message.appName;
+                            appLink1 = message.downloadLink;
+                            if (string.IsNullOrEmpty(message.videoUrl))
+                            {
+                                videoPlayer1.IsVisible = false;
+                                img1.Source = message.imageUrl;
+                                img1.IsVisible = true;
+                            }
+                            else
+                                videoPlayer1.Source = new UriVideoSource { Uri = message.videoUrl };
+                            pan1.IsVisible = true;
+                        }
+                        var ratingMessage = (await GetRatingMessage()).FirstOrDefault();
+                        if (ratingMessage != null)
+                        {
+                            txt9.Text = ratingMessage.message;
+                            pan2.IsVisible = true;
+                        }
                     });
                 }
                 else
