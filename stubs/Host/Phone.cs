@@ -47,13 +47,10 @@ namespace LifeHacks.Host
 
         public Page Top => App.MainPage.Navigation.ModalStack.LastOrDefault() ?? App.MainPage;
 
-        public void Start()
-        {
-            Run(() =>
-            {
-                App = new App();
-            });
-        }
+        /// <summary>
+        /// Starts the app; each page that comes to the top is enabled and laid out at 360 x 640.
+        /// </summary>
+        public void Start() => Run(() => App = new App());
 
         /// <summary>
         /// Carries out one command: tap N, type TEXT, back.
