@@ -101,13 +101,18 @@ namespace LifeHacks.Host
                         continue;
                     if (mainThread.Pending > 0)
                         throw new TimeoutException("the app's work did not settle");
-                    if (Top == shown)
+                    if (Top != shown)
+                    {
+                        shown?.SendDisappearing();
+                        shown = Top;
+                        shown.SendAppearing();
+                        continue;
+                    }
+                    // Enabling and laying out the page may post layout work of its own: run it too.
+                    Enable(Top);
+                    if (!mainThread.TryRun(SettleTimeout))
                         break;
-                    shown?.SendDisappearing();
-                    shown = Top;
-                    shown.SendAppearing();
                 }
-                Enable(Top);
             }
             finally
             {
