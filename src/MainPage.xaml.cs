@@ -32,7 +32,7 @@ namespace LifeHacks
             btm.BindingContext = vm;
             videoPlayer1.IsVisible = true;
             // Exceptions thrown inside the queued lambda don't reach this catch. It covers only
-            // the connectivity check and the queuing itself.
+            // the connectivity check and the queuing itself; the lambda has its own.
             try
             {
                 if (CrossConnectivity.Current.IsConnected)
@@ -41,6 +41,8 @@ namespace LifeHacks
                     // spinner and carousel directly.
                     Device.BeginInvokeOnMainThread(async () => 
                     {
+                      try
+                      {
                         pbar1.IsRunning = true;
                         pbar1.IsVisible = true;
                         List<lifeHacksVideos> lt = new List<lifeHacksVideos>();
@@ -77,6 +79,15 @@ namespace LifeHacks
                             txt9.Text = ratingMessage.message;
                             pan2.IsVisible = true;
                         }
+                      }
+                      catch (Exception)
+                      {
+                        // A failed fetch collapses the carousel only if it never loaded.
+                        if (castList.ItemsSource == null)
+                            castList.HeightRequest = 0;
+                        pbar1.IsRunning = false;
+                        pbar1.IsVisible = false;
+                      }
                     });
                 }
                 else

@@ -28,6 +28,16 @@ namespace LifeHacks.Tests
         }
 
         [Fact]
+        public void Start_online_with_a_bad_database_answer_hides_the_spinner_and_collapses_the_carousel()
+        {
+            using var s = new Session("tests/data/broken");
+            Assert.Equal(new[] { "== MainPage", "  1 lh1.png" }, s.Screen().Take(2));
+            var page = s.Phone.App.MainPage;
+            Assert.Equal(0, page.FindByName<PanCardView.CarouselView>("castList").HeightRequest);
+            Assert.False(page.FindByName<ActivityIndicator>("pbar1").IsVisible || page.FindByName<ActivityIndicator>("pbar1").IsRunning);
+        }
+
+        [Fact]
         public void Start_offline_collapses_the_carousel_and_alerts()
         {
             var output = RunOffline("quit\n");
