@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BottomSheet.Core;
 using Xamarin.Forms.Xaml;
@@ -16,6 +17,7 @@ namespace LifeHacks
             // Sent on every call, before any topic is checked, so subscribers to "done" are
             // notified even when msg is null or matches no case.
             MessagingCenter.Send((object)this, "done", "true");
+                name = msg;
                 // Emptying the list first keeps repeated calls from piling one topic's tips on top
                 // of another's. Count() here is the LINQ extension, so it is a count followed by a
                 // clear.
@@ -40,12 +42,25 @@ namespace LifeHacks
                         {
 
                             // Awaited inside the posted lambda, so an exception from GetLifeHacks
-                            // surfaces there and never reaches bindData's caller.
-                            foreach (facts alldata in await GetLifeHacks())
+                            // surfaces there and never reaches bindData's caller: it is caught here
+                            // and the list stays empty.
+                            List<facts> tips;
+                            try
+                            {
+                                tips = await GetLifeHacks();
+                            }
+                            catch (Exception)
+                            {
+                                return;
+                            }
+                            // A later call may have changed the topic or filled the list meanwhile.
+                            if (name != "random")
+                                return;
+                            factsList.Clear();
+                            foreach (facts alldata in tips)
                             {
 
-                                // Items are added one by one into the list that was cleared
-                                // synchronously above, on whatever thread bindData ran.
+                                // Items are added one by one into the list emptied just above.
                                 factsList.Add(alldata);
                             }
                             // Shuffle only after every item is in, so the whole set is reordered,

@@ -83,6 +83,14 @@ namespace LifeHacks.Tests
         }
 
         [Fact]
+        public void Random_tile_with_a_bad_database_answer_lists_no_tips()
+        {
+            using var s = new Session("tests/data/broken");
+            s.Tap("lh7.png");
+            Assert.Empty(s.Rows());
+        }
+
+        [Fact]
         public void Random_tile_offline_alerts()
         {
             var output = RunOffline("tap 7\nquit\n");
