@@ -33,13 +33,14 @@ namespace LifeHacks{
             // changes, and turns each one into a facts object. Failures surface when the task is
             // awaited.
             var collection = (await new FirebaseClient("https://tips-store.example/").Child("Persons").OnceAsync<facts>());
-            // Builds a fresh facts from each snapshot's Object, keeping index, fullText and
-            // halfText and dropping the database key.
+            // Builds a fresh facts from each snapshot's Object, keeping index, fullText, halfText
+            // and publicUrl and dropping the database key.
             var returnModelList = collection.Select(item => new facts
             {
                 index = item.Object.index,
                 fullText = item.Object.fullText,
-                halfText=item.Object.halfText
+                halfText=item.Object.halfText,
+                publicUrl = item.Object.publicUrl
             }).ToList();
             return returnModelList;
         }

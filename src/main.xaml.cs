@@ -17,7 +17,7 @@ public partial class main : ContentPage
 
         // The background colour is picked again each time the page is built, so the same tip can
         // appear on different colours.
-        switch (random.Next(0, 15))
+        switch (random.Next(0, 16))
         {
             case 0:
                 mainGrid.BackgroundColor = Color.FromRgb(0x34, 0x98, 0xdb);
