@@ -161,27 +161,12 @@ namespace LifeHacks
             Grid.SetRow(gridView2, 2);
             gridView2.ItemSelected += Handle_ItemSelected;
 
-            var itemTemplate = new DataTemplate();
-            var templateScope = new g
-            {
-                parentValues = new object[] { itemTemplate, gridView2, mainGrid, sheetFrame, sheetContent, this },
-                root = this
-            };
-            ((IDataTemplate)itemTemplate).LoadTemplate = templateScope.LoadDataTemplate;
-            gridView2.ItemTemplate = itemTemplate;
+            gridView2.ItemTemplate = CreateFactsTemplate();
             mainGrid.Children.Add(gridView2);
 
             sheetFrame.Content = mainGrid;
             sheetContent.Content = sheetFrame;
             SetValue(ViewProperty, sheetContent);
-        }
-
-        private sealed partial class g
-        {
-            internal object[] parentValues;
-            internal locationOption root;
-
-            internal object LoadDataTemplate() => CreateFactsTemplate().CreateContent();
         }
     }
 }

@@ -24,8 +24,6 @@ namespace LifeHacks{
         public locationOption()
         {
             InitializeComponent();
-            Random r = new Random();
-            int rInt = r.Next(0, 15); //for ints
         }
         public async Task<List<facts>> GetLifeHacks()
         {
