@@ -14,9 +14,9 @@ namespace LifeHacks
     public partial class locationOption : BaseBottomSheet
     {
         private Grid mainGrid;
-        private Label txt1;
-        private SearchBar sth1;
-        private ListView gridView2;
+        private Label headerLabel;
+        private SearchBar searchBar;
+        private ListView factsListView;
 
         private async void Handle_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
@@ -36,16 +36,16 @@ namespace LifeHacks
         {
             try
             {
-                gridView2.BeginRefresh();
+                factsListView.BeginRefresh();
 
                 // An empty or blank query shows the full list again; otherwise the match ignores
                 // case.
                 if (string.IsNullOrWhiteSpace(e.NewTextValue))
-                    gridView2.ItemsSource = factsList;
+                    factsListView.ItemsSource = factsList;
                 else
-                    gridView2.ItemsSource = factsList.Where(i => i.halfText.ToLower().Contains(e.NewTextValue.ToLower()));
+                    factsListView.ItemsSource = factsList.Where(i => i.halfText.ToLower().Contains(e.NewTextValue.ToLower()));
 
-                gridView2.EndRefresh();
+                factsListView.EndRefresh();
             }
             catch (Exception)
             {
@@ -69,7 +69,7 @@ namespace LifeHacks
             }
         }
 
-        void OnTapGestureRecognizerTapped2(object sender, EventArgs e)
+        void OnCloseTapped(object sender, EventArgs e)
         {
             this.IsOpen = false;
         }
@@ -107,7 +107,7 @@ namespace LifeHacks
             });
             mainGrid.Children.Add(bannerHolder);
 
-            txt1 = new Label
+            headerLabel = new Label
             {
                 VerticalOptions = LayoutOptions.Center,
                 TextColor = Color.Black,
@@ -116,8 +116,8 @@ namespace LifeHacks
                 HorizontalOptions = LayoutOptions.Center,
                 FontFamily = Device.RuntimePlatform == Device.Android ? "Caviar_Dreams_Bold.ttf#Caviar Dreams" : null
             };
-            Grid.SetRow(txt1, 0);
-            mainGrid.Children.Add(txt1);
+            Grid.SetRow(headerLabel, 0);
+            mainGrid.Children.Add(headerLabel);
 
             var closeImage = new Image
             {
@@ -131,7 +131,7 @@ namespace LifeHacks
             };
             Grid.SetRow(closeImage, 0);
             var closeTap = new TapGestureRecognizer();
-            closeTap.Tapped += OnTapGestureRecognizerTapped2;
+            closeTap.Tapped += OnCloseTapped;
             closeImage.GestureRecognizers.Add(closeTap);
             mainGrid.Children.Add(closeImage);
 
@@ -142,27 +142,27 @@ namespace LifeHacks
                 Margin = new Thickness(10, 5, 10, 5)
             };
             Grid.SetRow(searchFrame, 1);
-            sth1 = new SearchBar
+            searchBar = new SearchBar
             {
                 PlaceholderColor = Color.DarkGray,
                 TextColor = Color.Black,
                 Placeholder = "Search",
                 HeightRequest = 60
             };
-            sth1.TextChanged += Handle_TextChanged;
-            searchFrame.Content = sth1;
+            searchBar.TextChanged += Handle_TextChanged;
+            searchFrame.Content = searchBar;
             mainGrid.Children.Add(searchFrame);
 
-            gridView2 = new ListView
+            factsListView = new ListView
             {
                 Margin = new Thickness(4, 0, 4, 0),
                 HasUnevenRows = true
             };
-            Grid.SetRow(gridView2, 2);
-            gridView2.ItemSelected += Handle_ItemSelected;
+            Grid.SetRow(factsListView, 2);
+            factsListView.ItemSelected += Handle_ItemSelected;
 
-            gridView2.ItemTemplate = CreateFactsTemplate();
-            mainGrid.Children.Add(gridView2);
+            factsListView.ItemTemplate = CreateFactsTemplate();
+            mainGrid.Children.Add(factsListView);
 
             sheetFrame.Content = mainGrid;
             sheetContent.Content = sheetFrame;

@@ -26,7 +26,7 @@ namespace LifeHacks
                 var indexGrid = new Grid();
                 Grid.SetColumn(indexGrid, 0);
 
-                var txt1 = new Label
+                var indexLabel = new Label
                 {
                     VerticalOptions = LayoutOptions.Start,
                     TextColor = Color.Black,
@@ -34,8 +34,8 @@ namespace LifeHacks
                     HorizontalOptions = LayoutOptions.Center,
                     FontFamily = Device.RuntimePlatform == Device.Android ? "Caviar_Dreams_Bold.ttf#Caviar Dreams" : null
                 };
-                txt1.SetBinding(Label.TextProperty, "index");
-                indexGrid.Children.Add(txt1);
+                indexLabel.SetBinding(Label.TextProperty, "index");
+                indexGrid.Children.Add(indexLabel);
                 rowGrid.Children.Add(indexGrid);
 
                 var textGrid = new Grid();
@@ -43,7 +43,7 @@ namespace LifeHacks
 
                 // Two lines with tail truncation keep every row the same height, within the
                 // 60-unit request, whatever the length of the tip.
-                var txt2 = new Label
+                var teaserLabel = new Label
                 {
                     MaxLines = 2,
                     LineBreakMode = LineBreakMode.TailTruncation,
@@ -54,8 +54,8 @@ namespace LifeHacks
                     HorizontalOptions = LayoutOptions.Start,
                     FontFamily = Device.RuntimePlatform == Device.Android ? "Caviar_Dreams_Bold.ttf#Caviar Dreams" : null
                 };
-                txt2.SetBinding(Label.TextProperty, "halfText");
-                textGrid.Children.Add(txt2);
+                teaserLabel.SetBinding(Label.TextProperty, "halfText");
+                textGrid.Children.Add(teaserLabel);
                 rowGrid.Children.Add(textGrid);
 
                 return new ViewCell { View = rowGrid };

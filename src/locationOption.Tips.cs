@@ -66,7 +66,7 @@ namespace LifeHacks
                             // Shuffle only after every item is in, so the whole set is reordered,
                             // and the view is assigned only once the order is final.
                             ShuffleMe(factsList);
-                                    gridView2.ItemsSource = factsList;
+                                    factsListView.ItemsSource = factsList;
                                 });
                         break;
                         // Each literal topic case follows the same order: set the header, add all
@@ -74,7 +74,7 @@ namespace LifeHacks
                         case "home":
                         // The header changes before any tip is added, so it always matches the
                         // list that follows in this call.
-                        txt1.Text = "Home Hacks";
+                        headerLabel.Text = "Home Hacks";
 
                             // halfText is the short teaser and fullText the full tip. Leading and
                             // trailing spaces and embedded "\r\n" plus indentation are part of the
@@ -188,14 +188,14 @@ namespace LifeHacks
                             // so any reordering it does must happen in place.
                             ShuffleMe(factsList);
                             // The grid is given the same list instance the cases fill.
-                            gridView2.ItemsSource = factsList;
+                            factsListView.ItemsSource = factsList;
                             break;
 
 
                         // Same pattern as "home": header, literal tips, in-place shuffle, then
                         // bind.
                         case "travel":
-                            txt1.Text = "Travel Hacks";
+                            headerLabel.Text = "Travel Hacks";
 
                             // Travel indexes start at 1, unlike the home list, which starts at 0.
                             factsList.Add(new facts() { index = 1, halfText = "Never pay for water at the airport ", fullText = "Things have got rather strict with bottles of liquid recently. Doesn’t matter whether it looks as if the seal been tampered with or not, a bottle with liquid in it is a no go. So, instead of bringing a full bottle, bring an empty bottle to the airport and refill it after you’ve passed through security." });
@@ -285,12 +285,12 @@ namespace LifeHacks
                             // Shuffling runs once per call, so reopening a topic gives a new
                             // order.
                             ShuffleMe(factsList);
-                            gridView2.ItemsSource = factsList;
+                            factsListView.ItemsSource = factsList;
 
                             break;
                         // Same pattern as the other literal topics.
                         case "food":
-                            txt1.Text = "Food Hacks";
+                            headerLabel.Text = "Food Hacks";
                             // The "\r\n" breaks and leading spaces inside fullText are displayed
                             // as part of the text.
                             factsList.Add(new facts() { index = 1, halfText = "cook asparagus ", fullText = "The best way to cook asparagus is stalk side down. This way the boiling water tenderizes the thickest parts while the steam tenderizes I the tips.  " });
@@ -394,12 +394,12 @@ namespace LifeHacks
                             factsList.Add(new facts() { index = 99, halfText = "Separate egg yolk from the whites with a bottle ", fullText = "Put a boiled egg in a small glass of water, cover the open end, and shake vigorously over the sink. When everyone looks at you like you’ve lost it, remove the egg shell with on move to remind them of the thin line between madness and genius." });
                             factsList.Add(new facts() { index = 100, halfText = "Cut corn off the cob with ease using a bundt cake pan ", fullText = "Using the center of a bundt cake pan and using the center spike, hold a corn cob vertically while shaving the kernels with a paring knife. They will fall into the cake pan neatly to be cooked to your liking." });
                             ShuffleMe(factsList);
-                            gridView2.ItemsSource = factsList;
+                            factsListView.ItemsSource = factsList;
                             break;
 
                         // This is the shortest topic, with thirty entries.
                         case "money":
-                            txt1.Text = "Money Tips";
+                            headerLabel.Text = "Money Tips";
                             // Same header-then-add order as the other cases.
                             factsList.Add(new facts() { index = 1, halfText = "Need some extra cash? ", fullText = "Need some extra cash? On Rover.com you can sign up to be a Dog Sitter. Simply look after 13 someones dog from your area and get paid for it!  " });
                             factsList.Add(new facts() { index = 2, halfText = "Looking to score some extra cash ", fullText = "Looking to score some extra cash for your old books/textbooks? Use the BookScouter app to sell them. The app lets you scan your barcodes and instantly offers you 20 different prices from buyback book companies.  " });
@@ -433,11 +433,11 @@ namespace LifeHacks
                             factsList.Add(new facts() { index = 30, halfText = "Simply touching money ", fullText = "Simply touching money has been proven to reduce physical and emotional pain." });
                             // Shuffle after the last add, then bind.
                             ShuffleMe(factsList);
-                            gridView2.ItemsSource = factsList;
+                            factsListView.ItemsSource = factsList;
                             break;
                         // Same pattern as the other literal topics.
                         case "health":
-                            txt1.Text = "Health Hacks";
+                            headerLabel.Text = "Health Hacks";
                             factsList.Add(new facts() { index = 1, halfText = "If you have a sore throat ", fullText = "If you have a sore throat its good \r\n            to eat a piece of cucumber. It \r\n            cools down your throat and stops \r\n            the itching. \r\n             " });
                             factsList.Add(new facts() { index = 2, halfText = "Have the hiccups? ", fullText = "Have the hiccups? Inhale through \r\n            your mouth, swallow your saliva \r\n            twice and slowly exhale through \r\n            your nose. Hiccups gone!  " });
                             factsList.Add(new facts() { index = 3, halfText = " Have arthritis related pain? ", fullText = " Have arthritis related pain? Mix \r\n            2 cups of Quaker Oats and 1 cup \r\n            of water in a bowl and microwave \r\n            for 1 minute. Apply to your hands \r\n            for instant soothing relief. " });
@@ -505,12 +505,12 @@ namespace LifeHacks
 
                             // Shuffle after the last add, then bind.
                             ShuffleMe(factsList);
-                            gridView2.ItemsSource = factsList;
+                            factsListView.ItemsSource = factsList;
                             break;
 
                         // Same pattern as the other literal topics.
                         case "tech":
-                            txt1.Text = "Tech Tips";
+                            headerLabel.Text = "Tech Tips";
                             factsList.Add(new facts() { index = 1, halfText = "The 20-20-20 rule ", fullText = "The 20-20-20 rule (looking at something 20 ft away for 20 seconds every 20 minis a method proven to stop eye strain and thus stop headaches. \r\n             " });
                             factsList.Add(new facts() { index = 2, halfText = "ike one song by an artist ", fullText = "If you really like one song by an artist, but not the rest, try and find out who produced that song. The producer usually has a big part in how the final song sounds.  " });
                             factsList.Add(new facts() { index = 3, halfText = "GMAIL tips ", fullText = " You can enable UNDO SEND in Gmail labs for a chance to reconsider or change a message you just sent. " });
@@ -648,7 +648,7 @@ namespace LifeHacks
 
                             // Shuffle after the last add, then bind.
                             ShuffleMe(factsList);
-                            gridView2.ItemsSource = factsList;
+                            factsListView.ItemsSource = factsList;
                             break;
                         }
                     }
