@@ -45,13 +45,7 @@ namespace LifeHacks
                       {
                         pbar1.IsRunning = true;
                         pbar1.IsVisible = true;
-                        List<lifeHacksVideos> lt = new List<lifeHacksVideos>();
-                        var p = await GetLifeHacksVideos();
-                        foreach (var q in p)
-                        {
-                            lt.Add(new lifeHacksVideos { imageUrl = q.imageUrl, title = q.title, videoUrl = q.videoUrl });
-                        }
-                        castList.ItemsSource = lt;
+                        castList.ItemsSource = await GetLifeHacksVideos();
                         // The indicator control is added only after ItemsSource is set, once per
                         // page instance.
                         castList.Children.Add(new PanCardView.Controls.IndicatorsControl());
@@ -98,7 +92,7 @@ namespace LifeHacks
                     DisplayAlert("Alert", "No internet connectivity", "Ok");
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 castList.HeightRequest = 0;
                 Device.BeginInvokeOnMainThread(()=> 
